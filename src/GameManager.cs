@@ -74,6 +74,10 @@ public class GameManager : MonoBehaviour {
         targetPlayer = GameObject.Find("Player(Clone)");
         chaseCar = GameObject.Find("Chase_Car_AI(Clone)");
         Debug.Log(targetPlayer);
+        BrakeSetup();
+        SteeringSetup(targetPlayer);
+        EngineSetup(targetPlayer);
+        ChaseCarSetUp();
 
         // A button is null when the steering wheel controls were chosen and the touch set is
         // inactive.

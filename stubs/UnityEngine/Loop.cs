@@ -76,7 +76,7 @@ namespace UnityEngine
         }
 
         static bool Live(Component c) =>
-            !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+            !c.destroyed && !doomed.Contains(c) && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
 
         /// <summary>Runs Start for each component that is awake, live and not started, those that Start makes included.</summary>
         static void Starts()

@@ -98,7 +98,7 @@ public static class Host
     {
         Console.WriteLine($"{go.name} active={go.activeSelf} position={go.transform.position} rotation={go.transform.eulerAngles} layer={go.layer} tag={go.tag}");
         foreach (var c in go.components.Skip(1)) Console.WriteLine("  " + c);
-        if (go.transform.childCount > 0)
-            Console.WriteLine("  children: " + string.Join(", ", go.transform.children.Select(t => t.name + (t.gameObject.layer == 0 ? "" : " (layer " + t.gameObject.layer + ")"))));
+        foreach (var t in go.transform.children)
+            Console.WriteLine($"  child {t.name} active={t.gameObject.activeSelf} layer={t.gameObject.layer} " + string.Join("; ", t.gameObject.components.Skip(1)));
     }
 }

@@ -29,6 +29,13 @@ static class Play
     public static bool Active(string name) => Obj(name).activeSelf;
     public static Vector3 At(string name) => Obj(name).transform.position;
 
+    public static void Near(float x, float y, float z, Vector3 actual)
+    {
+        Assert.Equal(x, actual.x, 2);
+        Assert.Equal(y, actual.y, 2);
+        Assert.Equal(z, actual.z, 2);
+    }
+
     /// <summary>A round at the given level of city 1, loaded from the menu, with the story closed.</summary>
     public static void Round(int level = 1)
     {

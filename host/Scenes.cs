@@ -218,13 +218,7 @@ static class Scenes
         race.Waypoints = Route("_Waypoints", "WP");
         for (int i = 1; i <= 5; i++)
         {
-            var player = Go("Player");
-            player.tag = "Player";
-            player.AddComponent<Rigidbody>();
-            player.AddComponent<Collider>();
-            player.AddComponent<RGKCar_Setup>();
-            player.AddComponent<RGKCar_Engine>();
-            player.AddComponent<Racer_Register>();
+            var player = Car("Player", "Player");
             player.AddComponent<RGKCar_C2_Human_MobileButtons>();
             player.AddComponent<AudioSource>();
             player.AddComponent<SirenSound>();
@@ -234,14 +228,8 @@ static class Scenes
             Add<Light>("_blueLight", siren);
             cars.PlayerCars.Add(Loop.Asset(player));
         }
-        var thief = Go("Chase_Car_AI", z: 60);
-        thief.tag = "AI";
-        thief.AddComponent<Rigidbody>();
-        thief.AddComponent<Collider>();
-        thief.AddComponent<RGKCar_Setup>();
-        thief.AddComponent<RGKCar_Engine>();
+        var thief = Car("Chase_Car_AI", "AI", 60);
         thief.AddComponent<RGK_Racer_Pro_AI>();
-        thief.AddComponent<Racer_Register>();
         var fire = Add<ParticleSystem>("Fire", thief).gameObject;
         Add<ParticleSystem>("Smoke", fire);
         race.AIRacerPrefab = Loop.Asset(thief);
@@ -250,6 +238,19 @@ static class Scenes
         Add<Collider>("_RespawnTrigger").gameObject.AddComponent<RespawnAICar>();
         Add<DirectionalArrow>("_Arrow");
         Music("GameMusic", Add<MusicManager>("_AllAudios"));
+    }
+
+    /// <summary>A car with the racing kit's parts.</summary>
+    static GameObject Car(string name, string tag, float z = 0)
+    {
+        var car = Go(name, z: z);
+        car.tag = tag;
+        car.AddComponent<Rigidbody>();
+        car.AddComponent<Collider>();
+        car.AddComponent<RGKCar_Setup>();
+        car.AddComponent<RGKCar_Engine>();
+        car.AddComponent<Racer_Register>();
+        return car;
     }
 
     /// <summary>A container of route points every 20 units along z, each facing along the route.</summary>

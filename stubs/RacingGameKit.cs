@@ -80,6 +80,7 @@ namespace RacingGameKit
     public class Racer_Register : MonoBehaviour
     {
         public bool IsRacerStarted, IsRacerFinished, IsRacerDestroyed;
+        public override string ToString() => $"Racer_Register started={IsRacerStarted} finished={IsRacerFinished} destroyed={IsRacerDestroyed}";
     }
 
     public class Race_Manager : MonoBehaviour

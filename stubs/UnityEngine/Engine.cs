@@ -12,7 +12,7 @@ namespace UnityEngine
         public static float deltaTime;
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -42,7 +42,7 @@ namespace UnityEngine
         public static void Quit() { Console.WriteLine("Application.Quit"); quitting = true; }
     }
 
-    public enum AndroidActivityIndicatorStyle { DontShow = -1, Large, InversedLarge, Small, InversedSmall }
+    public enum AndroidActivityIndicatorStyle { InversedLarge }
 
     public static class Handheld
     {

@@ -96,7 +96,7 @@ static class Scenes
         var btnStore = Btn("btnStore", home, store.OpenStore);
         Add<BlinkText>("txtTapToPlay", home).gameObject.AddComponent<Text>().text = "Tap to play";
         var autoType = Add<Text>("txtAutoType", home);
-        autoType.text = "Chase the robbers down!";
+        autoType.text = "Chase the robbers down before they get away!";
         autoType.gameObject.AddComponent<AutoType>();
         Add<HideLogo>("Logo", canvas);
         if (amazon)

@@ -11,12 +11,13 @@ public class AutoType : MonoBehaviour {
 		message=gameObject.GetComponent<Text>().text;
 		gameObject.GetComponent<Text>().text=string.Empty;
 		// Retypes the text every 3 seconds. A message longer than 3 / letterPause letters (30 at
-		// 0.1 s) is still typing when the next pass clears it.
+		// 0.1 s) is cut off when the next pass stops it and starts again.
 		InvokeRepeating("RepeatType",0f,3f);
 	}
 
 	private void RepeatType()
 	{
+		StopAllCoroutines();
 		gameObject.GetComponent<Text>().text=string.Empty;
 		StartCoroutine(TypeText());
 	}

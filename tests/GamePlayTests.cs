@@ -80,19 +80,32 @@ public class GamePlayTests
         Assert.Equal((0f, 1f, 0f), Pedals);
         Do("release throttle", "press reverse");
         Assert.Equal((1f, 0f, 0f), Pedals);
-        Do("release reverse");
+        Get<tk2dButton>("reverse").Release();
+        Do("press throttle");
+        Assert.Equal((0f, 1f, 0f), Pedals);
+        Do("release throttle");
         Engine.CurrentGear = 2;
+        Do("press throttle");
+        Get<tk2dButton>("throttle").Release();
+        Do("press reverse");
+        Assert.Equal((0f, 1f, 0f), Pedals);
+        Do("release reverse", "press throttle");
+        Get<tk2dButton>("throttle").Release();
         Do("send Player(Clone) BrakeDown");
         Assert.Equal((0f, 1f, 0f), Pedals);
+        Do("press throttle");
+        Assert.Equal((1f, 0f, 0f), Pedals);
+        Do("release throttle", "send Player(Clone) BrakeUp");
+        Get<RGKCar_Setup>("Player(Clone)").EngineData.Automatic = false;
         Do("press throttle");
         Assert.Equal((1f, 0f, 0f), Pedals);
     }
 
     [Fact]
-    public void ResetNearTheRoutesSecondPointGoesBackToItsFirst()
+    public void ResetBehindTheRoutesFirstPointGoesToIt()
     {
         Round();
-        Do("move Player(Clone) 3 0 15", "button ResetVehicle");
+        Do("move Player(Clone) 3 0 -5", "button ResetVehicle");
         Near(0.1f, 0.1f, 0, At("Player(Clone)"));
     }
 

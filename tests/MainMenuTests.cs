@@ -231,9 +231,9 @@ public class MainMenuTests
         Do("wait 0.3");
         Assert.True(Active("txtTapToPlay"));
         Do("wait 2");
-        Assert.Equal("Chase the robbers down!", Get<Text>("txtAutoType").text);
-        Do("wait 0.5");
-        Assert.StartsWith(Get<Text>("txtAutoType").text, "Chase");
+        Assert.Equal("Chase the robbers down befor", Get<Text>("txtAutoType").text);
+        Do("wait 0.8");
+        Assert.Equal("Chase ", Get<Text>("txtAutoType").text);
         var music = Get<AudioSource>("MenuMusic");
         Assert.True(music.isPlaying);
         Assert.Contains(music.clip.name, new[] { "menu1", "menu2", "menu3" });

@@ -127,6 +127,8 @@ namespace UnityEngine
             routines.Add(t);
         }
 
+        internal static void Stop(MonoBehaviour owner) => routines.RemoveAll(t => t.Owner == owner);
+
         internal static void Destroy(Object o) => doomed.Add(o);
 
         static void Flush()

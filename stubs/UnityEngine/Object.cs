@@ -153,6 +153,7 @@ namespace UnityEngine
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Loop.Invokes.Add(new Loop.Timer { Owner = this, Method = method, Due = Loop.Now + time, Rate = repeatRate });
         public void StartCoroutine(IEnumerator routine) => Loop.Resume(new Loop.Timer { Owner = this, Routine = routine });
+        public void StopAllCoroutines() => Loop.Stop(this);
     }
 
     public class WaitForSeconds

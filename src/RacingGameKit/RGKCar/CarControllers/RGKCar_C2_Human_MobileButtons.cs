@@ -198,6 +198,7 @@ namespace RacingGameKit.RGKCar.CarControllers
                 {
                     if (CarEngine.CurrentGear == 0)
                     {
+                        ThrottlePressed = false;
                         BrakePressed = true;
                     }
                     else
@@ -206,9 +207,15 @@ namespace RacingGameKit.RGKCar.CarControllers
                         ThrottlePressed = true;
                     }
                 }
+                else
+                {
+                    BrakePressed = false;
+                    ThrottlePressed = true;
+                }
             }
             else if (brakeBtnState)
             {
+                ThrottlePressed = false;
                 BrakePressed = true;
             }
             else if (reverseBtnState)
@@ -222,6 +229,7 @@ namespace RacingGameKit.RGKCar.CarControllers
                     }
                     else
                     {
+                        ThrottlePressed = false;
                         BrakePressed = true;
                     }
                 }
@@ -299,7 +307,7 @@ namespace RacingGameKit.RGKCar.CarControllers
             }
 
             Vector3 npA;
-            if (num > 0 && num < DPss.Length)
+            if (num >= 0 && num < DPss.Length)
             {
                 npA = NearestPoint(ClosestWP.position, DPss[num].position, transform.position);
             }

@@ -40,7 +40,7 @@ public class CanvasMenu : MonoBehaviour {
 
 	private void Start ()
 	{		
-		// Runs before any field is read below, so the score shown at line 57 is the value after
+		// Runs before any field is read below, so the score shown is the value after
 		// this call.
 		Preferences.Instance.Reset();
 
@@ -263,7 +263,7 @@ public class CanvasMenu : MonoBehaviour {
 				btnUnlockCar.gameObject.SetActive(false);
 				Preferences.Instance.Score-=carPrice[carIndex];
 				txtScore.text=Preferences.Instance.Score.ToString();
-				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 2",4000);
+				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 2",carPrice[carIndex]);
 			}
 			else{
 				commonNoMoney();
@@ -277,7 +277,7 @@ public class CanvasMenu : MonoBehaviour {
 				btnUnlockCar.gameObject.SetActive(false);
 				Preferences.Instance.Score-=carPrice[carIndex];
 				txtScore.text=Preferences.Instance.Score.ToString();
-				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 3",6000);
+				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 3",carPrice[carIndex]);
 			}
 			else{
 				commonNoMoney();
@@ -291,7 +291,7 @@ public class CanvasMenu : MonoBehaviour {
 				btnUnlockCar.gameObject.SetActive(false);
 				Preferences.Instance.Score-=carPrice[carIndex];
 				txtScore.text=Preferences.Instance.Score.ToString();
-				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 4",10000);
+				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 4",carPrice[carIndex]);
 			}
 			else{
 				commonNoMoney();
@@ -305,7 +305,7 @@ public class CanvasMenu : MonoBehaviour {
 				btnUnlockCar.gameObject.SetActive(false);
 				Preferences.Instance.Score-=carPrice[carIndex];
 				txtScore.text=Preferences.Instance.Score.ToString();
-				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 5",20000);
+				GSSdk.Instance.LogEvent("Car Unlocking","Unlocked","Car 5",carPrice[carIndex]);
 			}
 			else{
 				commonNoMoney();

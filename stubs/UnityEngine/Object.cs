@@ -103,8 +103,7 @@ namespace UnityEngine
             Loop.Components.Add(c);
         }
 
-        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+        public T GetComponent<T>() => (T)(object)components.Find(typeof(T).IsInstanceOfType);
 
         public T[] GetComponentsInChildren<T>()
         {
@@ -135,7 +134,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public AudioSource audio => GetComponent<AudioSource>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public override string ToString() => GetType().Name;

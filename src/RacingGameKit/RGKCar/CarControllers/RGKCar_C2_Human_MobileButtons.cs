@@ -93,9 +93,8 @@ namespace RacingGameKit.RGKCar.CarControllers
         {
             // Order matters: RaceManager must be found before its waypoints are read, and
             // base.Start runs last.
-            var o= GameObject.Find("_RaceManager");
-			RaceManager = (Race_Manager)o.GetComponent(typeof(Race_Manager));
-			RaceRegister = (Racer_Register)transform.GetComponent(typeof(Racer_Register));
+			RaceManager = GameObject.Find("_RaceManager").GetComponent<Race_Manager>();
+			RaceRegister = transform.GetComponent<Racer_Register>();
             waypointContainer = RaceManager.Waypoints;
             GetWaypoints();
             steeringWheel = GameObject.Find("GameManager").GetComponent<PlayerControlManager>().steeringWheelControls.GetComponent<SteeringWheel>();
@@ -252,9 +251,9 @@ namespace RacingGameKit.RGKCar.CarControllers
         {
             // GetComponentsInChildren includes the container itself and all nested descendants, in
             // depth-first order. The container is skipped below.
-            Transform[] Waypointss = waypointContainer.GetComponentsInChildren<Transform>();
+            Transform[] containerTransforms = waypointContainer.GetComponentsInChildren<Transform>();
             waypoints = new List<Transform>();
-            foreach (Transform t in Waypointss)
+            foreach (Transform t in containerTransforms)
             {
                 if (t != waypointContainer.transform)
                 {
@@ -290,8 +289,8 @@ namespace RacingGameKit.RGKCar.CarControllers
 
         private void RecoverCar()
         {
-            Transform[] DPss = waypoints.ToArray();
-            Transform ClosestWP = GetClosestWP(DPss, transform.position);
+            Transform[] waypointArray = waypoints.ToArray();
+            Transform ClosestWP = GetClosestWP(waypointArray, transform.position);
             Vector3 forwardWS = transform.InverseTransformPoint(ClosestWP.transform.position);
             int num = 0;
             // A positive local z means the closest waypoint is ahead of the car, so it is paired
@@ -299,21 +298,21 @@ namespace RacingGameKit.RGKCar.CarControllers
             if (forwardWS.z > 0)
             {
                 // Matches by name, so duplicate waypoint names resolve to the first match.
-                num = Array.FindIndex<Transform>(DPss, tr => tr.name == ClosestWP.name) - 1;
+                num = Array.FindIndex<Transform>(waypointArray, tr => tr.name == ClosestWP.name) - 1;
             }
             else
             {
-                num = Array.FindIndex<Transform>(DPss, tr => tr.name == ClosestWP.name) + 1;
+                num = Array.FindIndex<Transform>(waypointArray, tr => tr.name == ClosestWP.name) + 1;
             }
 
             Vector3 npA;
-            if (num >= 0 && num < DPss.Length)
+            if (num >= 0 && num < waypointArray.Length)
             {
-                npA = NearestPoint(ClosestWP.position, DPss[num].position, transform.position);
+                npA = NearestPoint(ClosestWP.position, waypointArray[num].position, transform.position);
             }
             else
             {
-                npA = DPss[0].position;
+                npA = waypointArray[0].position;
             }
             Debug.DrawLine(transform.position, npA);
 

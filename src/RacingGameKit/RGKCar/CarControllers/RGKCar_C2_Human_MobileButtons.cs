@@ -291,11 +291,11 @@ namespace RacingGameKit.RGKCar.CarControllers
         {
             Transform[] waypointArray = waypoints.ToArray();
             Transform ClosestWP = GetClosestWP(waypointArray, transform.position);
-            Vector3 forwardWS = transform.InverseTransformPoint(ClosestWP.transform.position);
+            Vector3 closestLocal = transform.InverseTransformPoint(ClosestWP.transform.position);
             int num = 0;
             // A positive local z means the closest waypoint is ahead of the car, so it is paired
             // with the previous one. Otherwise it is paired with the next one.
-            if (forwardWS.z > 0)
+            if (closestLocal.z > 0)
             {
                 // Matches by name, so duplicate waypoint names resolve to the first match.
                 num = Array.FindIndex<Transform>(waypointArray, tr => tr.name == ClosestWP.name) - 1;
